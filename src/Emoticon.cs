@@ -14,6 +14,8 @@ public class Emoticon : MonoBehaviour {
 	public const int SCARY = 3;
 	
 	public void SetEmoticon(int emoticon_p){
+		aniBody.SetActive(true);
+		ani.SetSprite(emoticon_p);
 	}
 
 }

@@ -1,0 +1,11 @@
+// Stand-in for NGUI's UIProgressBar: a bar filled from 0 to 1.
+using UnityEngine;
+
+public class UIProgressBar : MonoBehaviour {
+	[SerializeField] private float _value = 1f;
+
+	public float value {
+		get { return _value; }
+		set { _value = Mathf.Clamp01(value); }
+	}
+}

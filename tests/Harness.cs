@@ -19,6 +19,18 @@ public static class Harness
 	/// </summary>
 	public static void Begin(string scene_p = "Title", bool firstVisit_p = false, string culture_p = "en-US")
 	{
+		Fresh(firstVisit_p, culture_p);
+		Engine.Load("Init");
+		Engine.Step();
+		Engine.Step();
+		if (scene_p == "Play") Play();
+	}
+
+	/// <summary>
+	/// An empty world, no saves, a fixed seed and the title's statics as at a first start.
+	/// </summary>
+	public static void Fresh(bool firstVisit_p = true, string culture_p = "en-US")
+	{
 		Engine.Reset();
 		CultureInfo.CurrentUICulture = new CultureInfo(culture_p);
 		prefsPath = Path.GetTempFileName();
@@ -28,10 +40,6 @@ public static class Harness
 		typeof(Title).GetField("isFirstPlay", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, firstVisit_p);
 		Title.endingEpisodeIndex = -1;
 		Layouts.RegisterAll();
-		Engine.Load("Init");
-		Engine.Step();
-		Engine.Step();
-		if (scene_p == "Play") Play();
 	}
 
 	public static void Play()

@@ -6,9 +6,7 @@ public class StartTests
 	[Fact]
 	public void LogoPlaysThenInitThenTitleKeepingPlayerInfoAndTextData()
 	{
-		Harness.Begin();
-		Engine.Reset();
-		Layouts.RegisterAll();
+		Harness.Fresh();
 		Engine.Load("Logo");
 		Engine.Run(1f);
 		Assert.Equal("Logo", Application.loadedLevelName);
@@ -21,5 +19,25 @@ public class StartTests
 		Assert.Same(info, PlayerInfo.instance);
 		Assert.True(TextData.instance != null);
 		Assert.Null(Program.Find("MathDatas"));
+	}
+
+	[Fact]
+	public void StartTapWorksOnlyAfterTwoSecondsThenFadesIntoPlay()
+	{
+		Harness.Begin();
+		Harness.Click("btnStart");
+		Engine.Run(1f);
+		Assert.Equal("Title", Application.loadedLevelName);
+		Assert.True(Harness.Find("btnStart").activeSelf);
+
+		Engine.Run(1.1f);
+		Harness.Click("btnStart");
+		Assert.False(Harness.Find("Title/btnStart").activeSelf);
+		Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Play", 2f));
+		Engine.Run(0.5f);
+		Assert.False(GamePlay.instance.player.IsDie());
+		Assert.Equal(1, GamePlay.instance.player.GetDir());
+		Assert.True(GamePlay.instance.player.rigidbody2D.velocity.x > 0f);
+		Assert.Equal("walk", GamePlay.instance.player.ani.CurrentClip.name);
 	}
 }

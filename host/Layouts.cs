@@ -132,7 +132,11 @@ public static class Layouts
 		item.spriteItems = new[] { "coin0", "coin1", "coin2" };
 		item.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0f;
 		play.itemsResource.Add(item);
-		play.bulletsResource.Add(Body(Make<Bullet>("bullet", Obj("bullets", root).transform), 1f));
+		// Walkers stand 0.4 above the bullets' ground: CheckBullet's hit band (local y 0.17 to 0.62)
+		// then lies about their height, where Bullet.AI's 0.3 reach can meet them.
+		Transform bullets = Obj("bullets", root).transform;
+		bullets.localPosition = new Vector3(0f, -0.4f, 0f);
+		play.bulletsResource.Add(Body(Make<Bullet>("bullet", bullets), 1f));
 
 		// Enemy treats friends[0] as the tanker.
 		Friend.TYPE[] types = { Friend.TYPE.TANKER, Friend.TYPE.WEAKER, Friend.TYPE.GLASSER, Friend.TYPE.BOXER };

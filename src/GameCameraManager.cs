@@ -54,9 +54,8 @@ public class GameCameraManager : MonoBehaviour
                 _pos_camera.z += ((_targetPosition_camera.z - _pos_camera.z) * 0.3f);
                 mainGameCamera.gameObject.transform.localPosition = _pos_camera;
 
-                // Stops when either rotation or distance is within 0.1, so the other may still be
-                // short of its target when motion ends.
-                if (Vector3.Distance(_rotation_root, _targetRotate_root) < 0.1f || Vector3.Distance(_pos_camera, _targetPosition_camera) < 0.1f)
+                // Stops once both rotation and distance are within 0.1 of their targets.
+                if (Vector3.Distance(_rotation_root, _targetRotate_root) < 0.1f && Vector3.Distance(_pos_camera, _targetPosition_camera) < 0.1f)
                 {
                     isMoving = false;
                 }

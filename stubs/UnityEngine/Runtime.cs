@@ -73,7 +73,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// No art ships here: each path gives a blank placeholder asset, the same one for the same path.
+	/// No art ships here: each path gives a blank placeholder asset named after its last part, the
+	/// same one for the same path.
 	/// </summary>
 	public static class Resources
 	{
@@ -84,14 +85,15 @@ namespace UnityEngine
 			Object asset;
 			if (!_assets.TryGetValue(path_p, out asset))
 			{
+				string name = path_p.Substring(path_p.LastIndexOf('/') + 1);
 				if (typeof(Component).IsAssignableFrom(type_p))
 				{
-					asset = new GameObject(path_p, true).AddComponent(type_p);
+					asset = new GameObject(name, true).AddComponent(type_p);
 				}
 				else
 				{
 					asset = (Object)Activator.CreateInstance(type_p);
-					asset.name = path_p;
+					asset.name = name;
 				}
 				_assets[path_p] = asset;
 			}

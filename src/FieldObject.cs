@@ -21,6 +21,10 @@ public class FieldObject : MonoBehaviour {
 	private float _speed = 0.3f;
 	private int _dir = 1;
 	
+	// 피격 효과
+	private bool _isDamageEffect;
+	private float _timeDamageEffectEnd;
+	
 	public void SetAni(string motionName_p) {
 		SetAni(motionName_p, 1.0f);
 	}
@@ -110,5 +114,23 @@ public class FieldObject : MonoBehaviour {
 	
 	public int GetDir() {
 		return _dir;
+	}
+	
+	public void SetDamageEffect() {
+		_isDamageEffect = true;
+		_timeDamageEffectEnd = Time.time + 0.3f;
+	}
+	
+	protected void CheckDamageEffect() {
+		// Color is tinted red each frame for 0.3 s, then set back to white once.
+		if(_isDamageEffect) {
+			if(_timeDamageEffectEnd < Time.time) {
+				_isDamageEffect = false;
+				ani.Sprite.color = Color.white;
+			}
+			else {
+				ani.Sprite.color = Color.red;
+			}
+		}
 	}
 }

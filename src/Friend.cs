@@ -36,9 +36,6 @@ public class Friend : FieldObject {
 	
 	private int _lastSoundFrame;
 	
-	private bool _isDamageEffect;
-	private float _timeDamageEffectEnd;
-	
 	private Vector3 _tmpVec = new Vector3(0, 0, 0);
 	/* METHODS */
 	
@@ -151,24 +148,6 @@ public class Friend : FieldObject {
 			// Friends always face the same way as the player.
 			if(GetDir() != GamePlay.instance.player.GetDir()) {
 				SetDir(GamePlay.instance.player.GetDir());
-			}
-		}
-	}
-	
-	public void SetDamageEffect() {
-		_isDamageEffect = true;
-		_timeDamageEffectEnd = Time.time + 0.3f;
-	}
-	
-	private void CheckDamageEffect() {
-		// Color is tinted red each frame for 0.3 s, then set back to white once.
-		if(_isDamageEffect) {
-			if(_timeDamageEffectEnd < Time.time) {
-				_isDamageEffect = false;
-				ani.Sprite.color = Color.white;
-			}
-			else {
-				ani.Sprite.color = Color.red;
 			}
 		}
 	}

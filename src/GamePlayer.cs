@@ -25,8 +25,6 @@ public class GamePlayer : FieldObject {
 	private float _rageSec;
 	private float _timeRageEnd;
 
-	private bool _isDamageEffect;
-	private float _timeDamageEffectEnd;
 
 	private float _targetSpeed;
 	/* METHODS */
@@ -217,23 +215,5 @@ public class GamePlayer : FieldObject {
 			_energy = Mathf.Max(_energy - damage_p, 0.0f);
 		}
 		SetSpeed(speed_p);
-	}
-
-	public void SetDamageEffect() {
-		_isDamageEffect = true;
-		_timeDamageEffectEnd = Time.time + 0.3f;
-	}
-
-	private void CheckDamageEffect() {
-		// Red for 0.3 s, then white once.
-		if(_isDamageEffect) {
-			if(_timeDamageEffectEnd < Time.time) {
-				_isDamageEffect = false;
-				ani.Sprite.color = Color.white;
-			}
-			else {
-				ani.Sprite.color = Color.red;
-			}
-		}
 	}
 }

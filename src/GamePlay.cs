@@ -412,13 +412,14 @@ public class GamePlay : MonoBehaviour
     /// <summary>
     /// Rolls 0–99 against the running sums of the street's row. Example row {0,50,0,0,45,5,0}: a
     /// roll of 0–49 gives 1, 50–94 gives 4, 95–99 gives 5. If the row adds up to less than 100, a
-    /// roll past the total falls back to type 1.
+    /// roll past the total falls back to type 1. Streets behind the start (0 and below) use the
+    /// first row.
     /// </summary>
     int GetRandomCharIndex()
     {
         if (_street <= characterPercents.Count)
         {
-            randomIndex = _street - 1;
+            randomIndex = Mathf.Max(_street, 1) - 1;
         }
         else
         {

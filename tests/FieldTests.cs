@@ -233,6 +233,12 @@ public class FieldTests
 		Engine.Step();
 		Assert.Equal(3, Game.enemiesUsing.Count);
 
+		// Over 20 units behind the start the street is 0: the three left far behind go back and the
+		// new one still draws from the first row.
+		p.transform.localPosition = new Vector3(-45f, 0f, 0f);
+		Engine.Step();
+		Assert.Single(Game.enemiesUsing);
+
 		while (Game.enemiesResource.Exists(x => !x.gameObject.activeSelf)) Place(Enemy.MAN0, 3f);
 		Engine.Run(2.1f);
 		Assert.Equal(30, Game.enemiesUsing.Count);

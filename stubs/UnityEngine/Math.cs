@@ -78,6 +78,7 @@ namespace UnityEngine
 		public static float Cos(float f_p) { return (float)Math.Cos(f_p); }
 		public static float Min(float a_p, float b_p) { return Math.Min(a_p, b_p); }
 		public static float Max(float a_p, float b_p) { return Math.Max(a_p, b_p); }
+		public static int Max(int a_p, int b_p) { return Math.Max(a_p, b_p); }
 		public static float Clamp(float f_p, float min_p, float max_p) { return Math.Max(min_p, Math.Min(max_p, f_p)); }
 		public static float Clamp01(float f_p) { return Clamp(f_p, 0f, 1f); }
 

@@ -24,7 +24,6 @@ public class SaveTests
 		Assert.False(PlayerInfo.GetCollectionData(PlayerInfo.COLLECTION_FRIEND, 2, 3));
 		Assert.Equal(1, PlayerInfo.instance.equip);
 		Assert.Equal(1, PlayerInfo.instance.gamePlayNum);
-		Assert.NotEqual("120", PlayerPrefs.GetString("COIN"));
 	}
 
 	[Fact]

@@ -40,9 +40,9 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go._keep) DestroyNow(go);
 			}
 			Application.loadedLevelName = name_p;
-			_suspendAwake++;
+			SuspendAwake(true);
 			_scenes[name_p]();
-			_suspendAwake--;
+			SuspendAwake(false);
 			foreach (GameObject go in _objects.ToArray()) AwakeTree(go);
 		}
 

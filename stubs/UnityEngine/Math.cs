@@ -34,7 +34,6 @@ namespace UnityEngine
 		public Vector3(float x_p, float y_p, float z_p) { x = x_p; y = y_p; z = z_p; }
 		public Vector3(float x_p, float y_p) : this(x_p, y_p, 0f) { }
 
-		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
@@ -79,8 +78,7 @@ namespace UnityEngine
 		public static float Min(float a_p, float b_p) { return Math.Min(a_p, b_p); }
 		public static float Max(float a_p, float b_p) { return Math.Max(a_p, b_p); }
 		public static int Max(int a_p, int b_p) { return Math.Max(a_p, b_p); }
-		public static float Clamp(float f_p, float min_p, float max_p) { return Math.Max(min_p, Math.Min(max_p, f_p)); }
-		public static float Clamp01(float f_p) { return Clamp(f_p, 0f, 1f); }
+		public static float Clamp01(float f_p) { return Math.Max(0f, Math.Min(1f, f_p)); }
 
 		// Halves go to the even number, as in Unity.
 		public static float Round(float f_p) { return (float)Math.Round(f_p); }
@@ -92,8 +90,6 @@ namespace UnityEngine
 		private static System.Random _random = new System.Random();
 
 		public static void InitState(int seed_p) { _random = new System.Random(seed_p); }
-
-		public static float value { get { return (float)_random.NextDouble(); } }
 
 		/// <summary>
 		/// max_p is never returned, unless it equals min_p.

@@ -137,6 +137,7 @@ public class Enemy : FieldObject {
 		_level = Random.Range(0, 100);
 		aniBody.gameObject.SetActive(true);
 		aniEff01.gameObject.SetActive(false);
+		emoticon.aniBody.SetActive(false);
 		// One distance slot per friend, indexed the same as GamePlay.instance.friends; AI fills it
 		// every tick, so the array length must match the friend list.
 		_distanceFromFriends = new float[GamePlay.instance.friends.Length];

@@ -850,8 +850,8 @@ public class GamePlay : MonoBehaviour
                         itemsResource[a].Init(type_p, _itemcate, Random.Range(0, 5) + 1, true);
                         break;
                     case 0:
-                        //코인은 스테이지 진행에 맞게 주어짐  spriteItems 인덱스 값 사용
-                        _itemcate = (_street - 1) % 3;
+                        //코인은 스테이지 진행에 맞게 주어짐  spriteItems 인덱스 값 사용 (streets 0 and below give the first coin)
+                        _itemcate = (Mathf.Max(_street, 1) - 1) % 3;
                         itemsResource[a].Init(type_p, _itemcate, Random.Range(0, 5) + 1, true);
                         break;
                     case 3:

@@ -152,13 +152,14 @@ public class GamePlayer : FieldObject {
 
 		SetAni("die");
 		SetSpeed(0.0f);
-		PlayerInfo.SaveAllLocalDatasAndPlayNumPlus();
 
 		StartCoroutine(DieProcess());
 	}
 
 	private IEnumerator DieProcess() {
 		yield return new WaitForSeconds(1.0f);
+		// Counted here, not in Die: home from the options popup in this second counts the play itself.
+		PlayerInfo.SaveAllLocalDatasAndPlayNumPlus();
 		GamePlay.instance.GameOver();
 	}
 

@@ -89,7 +89,8 @@ public class FieldTests
 
 		Game.RemoveEnemy(man);
 		Game.NewFriend(0);
-		Place(Enemy.BADMAN, 0.35f);
+		// The pool hands the same man out again, without the balloon.
+		Assert.False(Place(Enemy.BADMAN, 0.35f).emoticon.aniBody.activeSelf);
 		Assert.InRange(HitCost(p), 0f, 0.2f);
 		Assert.True(p.GetSpeed() < 0f);
 	}
@@ -234,10 +235,11 @@ public class FieldTests
 		Assert.Equal(3, Game.enemiesUsing.Count);
 
 		// Over 20 units behind the start the street is 0: the three left far behind go back and the
-		// new one still draws from the first row.
+		// new one still draws from the first row, as a coin there is the first coin.
 		p.transform.localPosition = new Vector3(-45f, 0f, 0f);
 		Engine.Step();
 		Assert.Single(Game.enemiesUsing);
+		Assert.True(Drop(Item.TYPE_COIN, 3f).gameObject.activeSelf);
 
 		while (Game.enemiesResource.Exists(x => !x.gameObject.activeSelf)) Place(Enemy.MAN0, 3f);
 		Engine.Run(2.1f);

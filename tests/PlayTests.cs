@@ -218,7 +218,7 @@ public class PlayTests
 		Assert.True(player.IsDie());
 		Assert.Equal("die", player.ani.CurrentClip.name);
 		Assert.Equal(0f, player.rigidbody2D.velocity.x);
-		Assert.Equal(plays + 1, ObscuredPrefs.GetInt("PLAYNUM"));
+		Assert.Equal(plays, PlayerInfo.instance.gamePlayNum);
 		// The dead do not steer.
 		Harness.Press("UIPlay/btnTouchScreen");
 		Assert.Equal(1, player.GetDir());
@@ -226,6 +226,7 @@ public class PlayTests
 		GameObject over = Harness.Find("UIPlay/popupGameOver");
 		Assert.False(over.activeSelf);
 		Assert.True(Harness.RunUntil(() => over.activeSelf, 1.1f));
+		Assert.Equal(plays + 1, ObscuredPrefs.GetInt("PLAYNUM"));
 		UISprite mask = Harness.Get<UISprite>("UIPlay/popupGameOver/pnlMask");
 		Assert.True(mask.color.a < 0.5f);
 		Assert.True(Harness.RunUntil(() => mask.color.a == 1f, 0.5f));
@@ -276,7 +277,11 @@ public class PlayTests
 		Assert.True(AudioManager.instance.bgm.isPlaying);
 		Assert.True(Harness.Find("UIPlay/popupOption/btnSoundOff").activeSelf);
 
+		// Dying while paused: home counts the play, once.
 		int plays = PlayerInfo.instance.gamePlayNum;
+		GamePlay.instance.player.Damage(1000f, 0f);
+		Engine.Step();
+		Assert.True(GamePlay.instance.player.IsDie());
 		Harness.Click("UIPlay/popupOption/btnHome");
 		Engine.Step();
 		Assert.Equal("Title", Application.loadedLevelName);

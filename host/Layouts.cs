@@ -123,7 +123,6 @@ public static class Layouts
 			enemy.baseAnimations[i].gameObject.AddComponent<Renderer>();
 		}
 		enemy.emoticon.ani.transform.parent = enemy.emoticon.aniBody.transform;
-		enemy.emoticon.aniBody.SetActive(false);
 		enemy.gameObject.AddComponent<RendererSortingLayerFixer>().layerNum = 5;
 		Body(enemy, 0f);
 		play.enemiesResource.Add(enemy);

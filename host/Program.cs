@@ -107,11 +107,12 @@ public static class Program
 		for (int i = 0; i < go_p.transform.childCount; i++) ShowTree(go_p.transform.GetChild(i).gameObject, text_p);
 	}
 
-	// A colour other than white, after the alpha.
-	private static string Rgb(Color color_p)
+	// The sprite's name and alpha, then its colour where it is not white.
+	private static string SpriteText(string name_p, Color color_p)
 	{
-		if (color_p.r == 1f && color_p.g == 1f && color_p.b == 1f) return "";
-		return string.Format(" rgb={0:0.00},{1:0.00},{2:0.00}", color_p.r, color_p.g, color_p.b);
+		string text = string.Format("sprite {0} a={1:0.00}", name_p, color_p.a);
+		if (color_p.r == 1f && color_p.g == 1f && color_p.b == 1f) return text;
+		return text + string.Format(" rgb={0:0.00},{1:0.00},{2:0.00}", color_p.r, color_p.g, color_p.b);
 	}
 
 	private static IEnumerable<string> Describe(GameObject go_p)
@@ -119,9 +120,9 @@ public static class Program
 		UILabel label = go_p.GetComponent<UILabel>();
 		if (label != null) yield return "label \"" + label.text.Replace("\n", "\\n") + "\"";
 		UISprite sprite = go_p.GetComponent<UISprite>();
-		if (sprite != null) yield return string.Format("sprite {0} a={1:0.00}", sprite.spriteName, sprite.color.a) + Rgb(sprite.color);
+		if (sprite != null) yield return SpriteText(sprite.spriteName, sprite.color);
 		tk2dBaseSprite sprite2d = go_p.GetComponent<tk2dBaseSprite>();
-		if (sprite2d != null) yield return string.Format("sprite {0} a={1:0.00}", sprite2d.spriteName ?? sprite2d.spriteId.ToString(), sprite2d.color.a) + Rgb(sprite2d.color);
+		if (sprite2d != null) yield return SpriteText(sprite2d.spriteName ?? sprite2d.spriteId.ToString(), sprite2d.color);
 		UIProgressBar bar = go_p.GetComponent<UIProgressBar>();
 		if (bar != null) yield return string.Format("bar {0:0.00}", bar.value);
 		UIButton button = go_p.GetComponent<UIButton>();

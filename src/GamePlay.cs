@@ -872,6 +872,11 @@ public class GamePlay : MonoBehaviour
                                 itemsResource[a].Init(type_p, 0, _itemnum, true);
                             }
                         }
+                        else
+                        {
+                            // No friend collected when the run began: the slot goes back unused.
+                            RemoveItem(itemsResource[a]);
+                        }
 
                         break;
                 }

@@ -140,6 +140,8 @@ public class FieldTests
 		Assert.True(Harness.RunUntil(() => PlayerInfo.instance.coin > coins, 2f));
 		Engine.Step();
 		Assert.Equal("x" + PlayerInfo.instance.coin, Harness.Get<UILabel>("UIPlay/lblCoin").text);
+		// With no friend collected a friend ball has no one to bring: its slot goes back to the pool.
+		Assert.False(Drop(Item.TYPE_FRIENDBALL, 0f).gameObject.activeSelf);
 
 		Item first = Drop(Item.TYPE_EQUIP, 0f), second = Drop(Item.TYPE_EQUIP, 0f);
 		string name = first.sprite.spriteName;

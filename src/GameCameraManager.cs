@@ -11,7 +11,7 @@ public class GameCameraManager : MonoBehaviour
 		#region variables
 		private const float ROTATE_AT_PLAYER = 255f;
 		private const float ROTATE_AT_ENEMY = 105f;
-		private const float CAMERA_APPROCH_CHARACTER = 600f;
+		private const float CAMERA_APPROACH_CHARACTER = 600f;
 
 		public static GameCameraManager instance;
 		public Camera mainGameCamera;
@@ -86,14 +86,14 @@ public class GameCameraManager : MonoBehaviour
         public void SetCameraPreset_PlayerSpecial()
         {
             SetRotateRootHor(ROTATE_AT_PLAYER);
-            SetDistanceCamera(CAMERA_APPROCH_CHARACTER);
+            SetDistanceCamera(CAMERA_APPROACH_CHARACTER);
         
         }
 
         public void SetCameraPreset_EnemySpecial()
         {
             SetRotateRootHor(ROTATE_AT_ENEMY);
-            SetDistanceCamera(CAMERA_APPROCH_CHARACTER);
+            SetDistanceCamera(CAMERA_APPROACH_CHARACTER);
         
         }
 

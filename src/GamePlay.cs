@@ -59,7 +59,7 @@ public class GamePlay : MonoBehaviour
 
     private List<SpecialEnemyInfo> _specialEnemyDatas = new List<SpecialEnemyInfo>();
 
-    private float[] _friendPositoins;
+    private float[] _friendPositions;
 
     public ObscuredFloat distance = 0, distance_max = 0, distance_min = 0;
 
@@ -206,13 +206,13 @@ public class GamePlay : MonoBehaviour
 
         // The four assignments below assume friends holds at least four entries; the offset of
         // friends[a] is taken from the same index.
-        _friendPositoins = new float[friends.Length];
+        _friendPositions = new float[friends.Length];
 
         //스타트 기준으로 양수(-) 면 플레이어 기준으로 뒤로 음수(+) 면 플레이어 기준으로 앞
-        _friendPositoins[0] = 0.19f;
-		_friendPositoins[1] = -0.68f;
-		_friendPositoins[2] = -1.14f;
-		_friendPositoins[3] = 0.49f;
+        _friendPositions[0] = 0.19f;
+		_friendPositions[1] = -0.68f;
+		_friendPositions[2] = -1.14f;
+		_friendPositions[3] = 0.49f;
 
         for (int a = 0; a < friends.Length; a++)
         {
@@ -626,7 +626,7 @@ public class GamePlay : MonoBehaviour
             {
                 // Offsets are added to the player's x, so a negative offset puts the friend behind
                 // the player whichever way the player faces.
-                _friendsPos.x = player.gameObject.transform.localPosition.x + _friendPositoins[a];
+                _friendsPos.x = player.gameObject.transform.localPosition.x + _friendPositions[a];
                 _friendsPos.z = friends[a].gameObject.transform.localPosition.z;
                 friends[a].gameObject.transform.localPosition = _friendsPos;
             }
@@ -759,7 +759,7 @@ public class GamePlay : MonoBehaviour
             StartNewEnemy();
             _lastEnemyGenPlayerXpos = player.transform.localPosition.x;
 
-            if (player.GetIsSpeicalRage())
+            if (player.GetIsSpecialRage())
             {
                 // During special rage, enemies spawn at shorter, random spacing.
                 _enemyGenDistance = Random.Range(0.3f, 0.6f);

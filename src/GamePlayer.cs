@@ -201,7 +201,7 @@ public class GamePlayer : FieldObject {
 	}
 
 	// Rage started by the start dash.
-	public bool GetIsSpeicalRage() {
+	public bool GetIsSpecialRage() {
 		return _isSpecialRage;
 	}
 

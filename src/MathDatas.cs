@@ -46,7 +46,7 @@ public class MathDatas : MonoBehaviour {
         return returnValue;
     }
 
-    public static float GetRoundOneDeciamlPlace(float f_p)
+    public static float GetRoundOneDecimalPlace(float f_p)
     {
         // 2.46 becomes 2.5. Mathf.Round sends halves to even, so 0.25 becomes 0.2.
         return Mathf.Round(f_p * 10) * 0.1f;

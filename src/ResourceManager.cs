@@ -37,10 +37,10 @@ public class ResourceManager : MonoBehaviour
 
 
     #region
-    public static tk2dSpriteAnimator GetResourceEquipAnimation(int equipNym_p){
+    public static tk2dSpriteAnimator GetResourceEquipAnimation(int equipNum_p){
         // Number is zero-padded to two digits, so 3 loads "Equips/Zombie_equip03". Each call makes
         // a new instance.
-        return Instantiate(Resources.Load("Equips/" + string.Format("Zombie_equip{0:D2}", equipNym_p), typeof(tk2dSpriteAnimator))) as tk2dSpriteAnimator;
+        return Instantiate(Resources.Load("Equips/" + string.Format("Zombie_equip{0:D2}", equipNum_p), typeof(tk2dSpriteAnimator))) as tk2dSpriteAnimator;
     }
 
     #endregion

@@ -22,7 +22,7 @@ public class UICollectionSlot : MonoBehaviour
     private string _valueName;
     private bool _isUnlockResult;
     private string _tmpString;
-    private int _tmpUnlcokCount;
+    private int _tmpUnlockCount;
 
     private Color unlockColor = new Color(1, 1, 1, 1);
     private Color lockColor = new Color(0.15f, 0.15f, 0.15f, 1);
@@ -111,7 +111,7 @@ public class UICollectionSlot : MonoBehaviour
         // Built but not read anywhere in this class.
         _valueName = typeString + categoryNumber.ToString() + "_{0}";
 
-        _tmpUnlcokCount = 0;
+        _tmpUnlockCount = 0;
 
         // Index 0 is the reward sprite and indices 1 to 5 are the collection pieces.
         for (int i = 0; i <= 5; i++)
@@ -127,7 +127,7 @@ public class UICollectionSlot : MonoBehaviour
 				if (PlayerInfo.GetCollectionData (typeString, categoryNumber, i))
 				{
 					sprites [i].color = unlockColor;
-					_tmpUnlcokCount++;
+					_tmpUnlockCount++;
 				}
 				else
 				{
@@ -141,7 +141,7 @@ public class UICollectionSlot : MonoBehaviour
         }
 
         // All five pieces unlocked lights the reward sprite; for example, 4 of 5 leaves it dark.
-        if(_tmpUnlcokCount == 5)
+        if(_tmpUnlockCount == 5)
         {
             sprites[0].color = unlockColor;
             _isUnlockResult = true;

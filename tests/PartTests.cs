@@ -39,8 +39,8 @@ public class PartTests
 		Assert.Equal(new[] { 10f, 15f, 30f }, new[] { MathDatas.easeIn(0f, 10f, 20f, 1f, 2f), MathDatas.easeIn(1f, 10f, 20f, 1f, 2f), MathDatas.easeIn(2f, 10f, 20f, 1f, 2f) });
 		Assert.Equal(new[] { 10f, 25f, 30f, 30f }, new[] { MathDatas.easeOut(0f, 10f, 20f, 1f, 2f), MathDatas.easeOut(1f, 10f, 20f, 1f, 2f), MathDatas.easeOut(2f, 10f, 20f, 1f, 2f), MathDatas.easeOut(3f, 10f, 20f, 1f, 2f) });
 		Assert.Equal(new[] { 10f, 20f, 30f }, new[] { MathDatas.easeInOut(0f, 10f, 20f, 1f, 2f), MathDatas.easeInOut(1f, 10f, 20f, 1f, 2f), MathDatas.easeInOut(2f, 10f, 20f, 1f, 2f) });
-		Assert.Equal(2.5f, MathDatas.GetRoundOneDeciamlPlace(2.46f), 4);
-		Assert.Equal(0.2f, MathDatas.GetRoundOneDeciamlPlace(0.25f), 4);
+		Assert.Equal(2.5f, MathDatas.GetRoundOneDecimalPlace(2.46f), 4);
+		Assert.Equal(0.2f, MathDatas.GetRoundOneDecimalPlace(0.25f), 4);
 		Dictionary<string, string> dic = new Dictionary<string, string> { { "empty", "" }, { "n", "42" } };
 		Assert.Equal(0, MathDatas.GetIntFromDic(null, "n"));
 		Assert.Equal(0, MathDatas.GetIntFromDic(dic, "missing"));

@@ -131,7 +131,7 @@ public class PlayTests
 
 		Harness.Press("UIPlay/btnRage");
 		Assert.True(player.GetIsRage());
-		Assert.False(player.GetIsSpeicalRage());
+		Assert.False(player.GetIsSpecialRage());
 		Assert.True(play.sky_red.activeSelf && play.fire.activeSelf);
 		Assert.False(play.moon.activeSelf || play.cloud.activeSelf);
 		RunQuiet(0.2f);
@@ -162,7 +162,7 @@ public class PlayTests
 		Harness.Play();
 		RunQuiet(0.3f);
 		GamePlayer player = GamePlay.instance.player;
-		Assert.True(player.GetIsRage() && player.GetIsSpeicalRage());
+		Assert.True(player.GetIsRage() && player.GetIsSpecialRage());
 		Assert.True(GamePlay.instance.sky_red.activeSelf);
 		Assert.Equal(0, PlayerInfo.GetAbility(PlayerInfo.ABILITY_STARTRAGE));
 		RunQuiet(5f);

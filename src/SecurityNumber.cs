@@ -30,7 +30,7 @@ public class SecurityNumber : MonoBehaviour {
         list_float.Add(val);
     }
 
-    public static void RegisterUnsearchableFloat(Xbool val)
+    public static void RegisterUnsearchableBool(Xbool val)
     {
         list_bool.Add(val);
     }

@@ -62,8 +62,8 @@ public class PartTests
 		Xbool yes = new Xbool(true), no = new Xbool(false);
 		SecurityNumber.RegisterUnsearchableInt(i);
 		SecurityNumber.RegisterUnsearchableFloat(f);
-		SecurityNumber.RegisterUnsearchableFloat(yes);
-		SecurityNumber.RegisterUnsearchableFloat(no);
+		SecurityNumber.RegisterUnsearchableBool(yes);
+		SecurityNumber.RegisterUnsearchableBool(no);
 		int key = SecurityNumber.key;
 		for (int n = 0; n < 3; n++)
 		{

@@ -356,14 +356,14 @@ public class Enemy : FieldObject {
 			SetSpeed(Random.Range(_speedMove - 0.125f, _speedMove - 0.125f));
 			// The clip rate scales with speed relative to 0.6, and SetAni clamps the scale to at
 			// least 0.6.
-			SetAni("walk", (((GetSpeed() / 0.6f))));
+			SetAni("walk", GetSpeed() / 0.6f);
 		}
 	}
 	
 	private void SetRunStatus() {
 		status = STATUS.WALK;
 		SetSpeed(_speedMove * 3.0f);
-		SetAni("walk", (((GetSpeed() / 0.6f))));
+		SetAni("walk", GetSpeed() / 0.6f);
 	}
 
 	public void AI() {

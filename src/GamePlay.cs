@@ -526,7 +526,7 @@ public class GamePlay : MonoBehaviour
             distance = (player.transform.localPosition.x - playerStartXforDistance);
             // Each 20 units is one street. Example: distance 45 gives street 3. A negative
             // distance truncates toward zero, so -19 is still street 1.
-            _street = (((int)(distance / 20))) + 1;
+            _street = (int)(distance / 20) + 1;
 
             //distanceMax and distance Min
             if (distance_max < distance)

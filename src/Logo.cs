@@ -22,7 +22,7 @@ public class Logo : MonoBehaviour
     {
         // Holds one second after the logo animation ends, then loads the Init scene.
         yield return new WaitForSeconds(1f);
-        UnityEngine.Application.LoadLevel("Init");
+        Application.LoadLevel("Init");
     
     }
 }

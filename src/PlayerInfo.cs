@@ -121,7 +121,7 @@ public class PlayerInfo : MonoBehaviour {
 			}
 
 			foreach(string abilityKey in instance.abilities.Keys){
-				ObscuredPrefs.SetInt(abilityKey, (int)instance.abilities[abilityKey]);
+				ObscuredPrefs.SetInt(abilityKey, instance.abilities[abilityKey]);
 			}
 
 			ObscuredPrefs.SetFloat ("HEALTH",  instance.health);
@@ -192,7 +192,7 @@ public class PlayerInfo : MonoBehaviour {
 		get{ return _coin; }
 		// Coin is capped at 10000; a value of 9990 plus 50 is stored as 10000. Negative values
 		// pass through unchanged.
-		set{ _coin = value; if((int)_coin > 10000){ _coin = 10000; }}
+		set{ _coin = value; if(_coin > 10000){ _coin = 10000; }}
 	}
 	
 	public int equip {

@@ -184,7 +184,7 @@ public class Title : MonoBehaviour
         // the next tap can start the game.
         if(endingEpisodeIndex > -1)
         {
-            if(!(pnlEndings[endingEpisodeIndex].animation.isPlaying))
+            if(!pnlEndings[endingEpisodeIndex].animation.isPlaying)
             {
                 pnlEndings[endingEpisodeIndex].SetActive(false);
                 endingEpisodeIndex = -1;

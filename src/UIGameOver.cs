@@ -41,7 +41,7 @@ public class UIGameOver : MonoBehaviour
     {
         while (_color.a < 0.95f)
         {
-            _color.a += 1 * (Time.deltaTime * 4);
+            _color.a += Time.deltaTime * 4;
             pnlMask.color = _color;
             yield return null;
         }

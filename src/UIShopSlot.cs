@@ -97,12 +97,12 @@ public class UIShopSlot : MonoBehaviour {
                 nowValue = PlayerInfo.GetAbility(itemId);
                 nowValueString = "lv." + nowValue;
                 // At level 5, defense costs 25 + 2 * 5 = 35 and mobility costs 25 + 3 * 5 = 40.
-                cost = 25 + (int)2 * nowValue;
+                cost = 25 + 2 * nowValue;
                 break;
             case "mobility":
                 nowValue = PlayerInfo.GetAbility(itemId);
                 nowValueString = "lv." + nowValue;
-                cost = 25 + (int)3 * nowValue;
+                cost = 25 + 3 * nowValue;
                 break;
             case "startrage":
                 nowValue = PlayerInfo.GetAbility(itemId);

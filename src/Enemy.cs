@@ -111,7 +111,6 @@ public class Enemy : FieldObject {
 
 	private Friend _checkedFriend;
 
-	private float _tmpSpeed;
 	private float _collectionRate;
 	private float _tmpPercent;
 	/* METHODS */
@@ -547,8 +546,7 @@ public class Enemy : FieldObject {
 		
 		// Knockback opposite to the player's run, five times the player's speed. SetDir was called
 		// first, so it points away from the player.
-		_tmpSpeed = -GamePlay.instance.player.GetSpeed() * 5.0f;
-		SetSpeed(_tmpSpeed);
+		SetSpeed(-GamePlay.instance.player.GetSpeed() * 5.0f);
 		AudioManager.PlaySound(AudioManager.SOUND.ENEMY_BLOCK);
 	}
 

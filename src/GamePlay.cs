@@ -80,7 +80,6 @@ public class GamePlay : MonoBehaviour
     private int totalPercent;
     private int randomValue;
     private int randomIndex;
-    private int _tmpRandomFriendIndex;
     private Vector3 _friendsPos = new Vector3(0f, 0f, 0.2f);
 
     private float _bgWide = 12.6f;
@@ -93,9 +92,6 @@ public class GamePlay : MonoBehaviour
     private Vector3 _translate = new Vector3(0f, 0f, 0f);
 
     private float _enemyGenDistance=0.7f;
-
-    private int _itemcate;
-    private int _itemnum;
 
     private float _tmpY;
 
@@ -601,8 +597,7 @@ public class GamePlay : MonoBehaviour
 
     public void NewRandomFriend()
     {
-        _tmpRandomFriendIndex = Random.Range(0, friends.Length);
-        NewFriend(_tmpRandomFriendIndex);
+        NewFriend(Random.Range(0, friends.Length));
     }
 
     public void NewFriend(int index_p)
@@ -840,19 +835,16 @@ public class GamePlay : MonoBehaviour
                 {
                     case 2:
                         //나이스 프런즈면 입수되지 아니한 캐릭터만 나오도록.
-                        _itemcate = GetFriendDontReadyRandom();
-                        itemsResource[a].Init(type_p, _itemcate, Random.Range(0, 5) + 1, true);
+                        itemsResource[a].Init(type_p, GetFriendDontReadyRandom(), Random.Range(0, 5) + 1, true);
 
                         break;
                     case 1:
                         //의장관련된 것도 입수되지 아니한 캐릭터만...
-                        _itemcate = GetEquipDontReadyRandom();
-                        itemsResource[a].Init(type_p, _itemcate, Random.Range(0, 5) + 1, true);
+                        itemsResource[a].Init(type_p, GetEquipDontReadyRandom(), Random.Range(0, 5) + 1, true);
                         break;
                     case 0:
                         //코인은 스테이지 진행에 맞게 주어짐  spriteItems 인덱스 값 사용 (streets 0 and below give the first coin)
-                        _itemcate = (Mathf.Max(_street, 1) - 1) % 3;
-                        itemsResource[a].Init(type_p, _itemcate, Random.Range(0, 5) + 1, true);
+                        itemsResource[a].Init(type_p, (Mathf.Max(_street, 1) - 1) % 3, Random.Range(0, 5) + 1, true);
                         break;
                     case 3:
 
@@ -868,8 +860,7 @@ public class GamePlay : MonoBehaviour
                             }
                             else
                             {
-                                _itemnum = _collectionFriendReady[Random.Range(0, _collectionFriendReady.Count)];
-                                itemsResource[a].Init(type_p, 0, _itemnum, true);
+                                itemsResource[a].Init(type_p, 0, _collectionFriendReady[Random.Range(0, _collectionFriendReady.Count)], true);
                             }
                         }
                         else

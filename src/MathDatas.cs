@@ -19,8 +19,7 @@ public class MathDatas : MonoBehaviour {
     {
         _tmpFloat = sec_p / totalSec_p;
         // easeValue_p 1 gives a quadratic, reaching startValue_p + moveValue_p at totalSec_p.
-        returnValue = moveValue_p * Mathf.Pow(_tmpFloat, easeValue_p * 2) + startValue_p;
-        return returnValue;
+        return moveValue_p * Mathf.Pow(_tmpFloat, easeValue_p * 2) + startValue_p;
     }
 
     public static float easeOut(float sec_p, float startValue_p, float moveValue_p, float easeValue_p, float totalSec_p)
@@ -29,8 +28,7 @@ public class MathDatas : MonoBehaviour {
         // Holds the end value after totalSec_p. At halfway with easeValue_p 1, the value is 0.75
         // of the move.
         if (_tmpFloat > 0 ) _tmpFloat = 0;
-        returnValue = -moveValue_p * (Mathf.Pow(_tmpFloat, easeValue_p * 2) - 1) + startValue_p;
-        return returnValue;
+        return -moveValue_p * (Mathf.Pow(_tmpFloat, easeValue_p * 2) - 1) + startValue_p;
     }
 
     public static float easeInOut(float sec_p, float startValue_p, float moveValue_p, float easeValue_p, float totalSec_p)

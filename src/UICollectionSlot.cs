@@ -19,9 +19,7 @@ public class UICollectionSlot : MonoBehaviour
 
     public UISprite[] sprites;
 
-    private string _valueName;
     private bool _isUnlockResult;
-    private string _tmpString;
     private int _tmpUnlockCount;
 
     private Color unlockColor = new Color(1, 1, 1, 1);
@@ -108,9 +106,6 @@ public class UICollectionSlot : MonoBehaviour
             case "equip": pnlBackEquip.SetActive(true); break;
         }
 
-        // Built but not read anywhere in this class.
-        _valueName = typeString + categoryNumber.ToString() + "_{0}";
-
         _tmpUnlockCount = 0;
 
         // Index 0 is the reward sprite and indices 1 to 5 are the collection pieces.
@@ -122,8 +117,6 @@ public class UICollectionSlot : MonoBehaviour
 			}
 			else
 			{
-				_tmpString = string.Format (_valueName, i);
-
 				if (PlayerInfo.GetCollectionData (typeString, categoryNumber, i))
 				{
 					sprites [i].color = unlockColor;

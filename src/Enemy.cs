@@ -650,7 +650,7 @@ public class Enemy : FieldObject {
 		
 		SetSpeed(0.0f);
 		AudioManager.PlaySound(_soundReady);
-		emoticon.SetEmoticon(2);
+		emoticon.SetEmoticon(Emoticon.ANGRY);
 	}
 	
 	private void SetDirTowardPlayer() {
@@ -672,18 +672,18 @@ public class Enemy : FieldObject {
 		SetSpeed(0.0f);
 		SetAni("idle");
 		AudioManager.PlaySound(AudioManager.SOUND.MAN_DIE);
-		GamePlay.instance.NewItem(0, 
+		GamePlay.instance.NewItem(Item.TYPE_COIN, 
 			gameObject.transform.localPosition + Vector3.up * 0.5f);
 		
 		if(GamePlay.instance.GetStreet() > 1) {
-			// On street 2 and later, item 1 drops with a 1 in 40 chance. Item 2 is rolled only if
-			// that fails, so its chance is about 39 in 1600.
+			// On street 2 and later, an equip piece drops with a 1 in 40 chance. A friend piece is
+			// rolled only if that fails, so its chance is about 39 in 1600.
 			if(Random.Range(0, 40) == 0) {
-				GamePlay.instance.NewItem(1, 
+				GamePlay.instance.NewItem(Item.TYPE_EQUIP, 
 					gameObject.transform.localPosition + Vector3.up * 0.5f);
 			}
 			else if(Random.Range(0, 40) == 0) {
-				GamePlay.instance.NewItem(2, 
+				GamePlay.instance.NewItem(Item.TYPE_FRIEND, 
 					gameObject.transform.localPosition + Vector3.up * 0.5f);
 			}
 		}
@@ -706,13 +706,13 @@ public class Enemy : FieldObject {
 			_collectionRate += 2.5f;
 		}
 		
-		// Each completed friend collection adds 2.5%, giving up to 10% for item 3.
+		// Each completed friend collection adds 2.5%, giving up to 10% for a friend ball.
 		if(_collectionRate > 0) {
 			_tmpPercent = Random.Range(0.0f, 100.0f);
 			
 			Debug.Log(_tmpPercent + " : " + _collectionRate);
 			if(_tmpPercent <= _collectionRate) {
-				GamePlay.instance.NewItem(3, 
+				GamePlay.instance.NewItem(Item.TYPE_FRIENDBALL, 
 					gameObject.transform.localPosition + Vector3.up * 0.5f);
 			}
 		}
@@ -732,14 +732,14 @@ public class Enemy : FieldObject {
 				GamePlay.instance.AddScore(20.0f);
 			break;
 			
-			// OLDMAN gives no score; it always drops item 1 or item 2 instead.
+			// OLDMAN gives no score; it always drops an equip or a friend piece instead.
 			case OLDMAN:
 				if(Random.Range(0, 2) == 0) {
-					GamePlay.instance.NewItem(1, 
+					GamePlay.instance.NewItem(Item.TYPE_EQUIP, 
 						gameObject.transform.localPosition + Vector3.up * 0.5f);
 				}
 				else {
-					GamePlay.instance.NewItem(2, 
+					GamePlay.instance.NewItem(Item.TYPE_FRIEND, 
 						gameObject.transform.localPosition + Vector3.up * 0.5f);
 				}
 			break;

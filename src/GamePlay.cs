@@ -151,19 +151,19 @@ public class GamePlay : MonoBehaviour
 
         _specialEnemyDatas.Add(new SpecialEnemyInfo());
         _specialEnemyDatas[_specialEnemyDatas.Count - 1].startDistance = 50f;
-        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = 7;
+        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = Enemy.OLDMAN;
 
         _specialEnemyDatas.Add(new SpecialEnemyInfo());
         _specialEnemyDatas[_specialEnemyDatas.Count - 1].startDistance = 110f;
-        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = 7;
+        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = Enemy.OLDMAN;
 
         _specialEnemyDatas.Add(new SpecialEnemyInfo());
         _specialEnemyDatas[_specialEnemyDatas.Count - 1].startDistance = 170f;
-        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = 7;
+        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = Enemy.OLDMAN;
 
         _specialEnemyDatas.Add(new SpecialEnemyInfo());
         _specialEnemyDatas[_specialEnemyDatas.Count - 1].startDistance = 190f;
-        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = 8;
+        _specialEnemyDatas[_specialEnemyDatas.Count - 1].enemyType = Enemy.JASON;
 
 
         _street = 1;
@@ -278,7 +278,7 @@ public class GamePlay : MonoBehaviour
         _collectionEquipDontReady.Clear();
         // Equip ids 0–2 and friend ids 0–3 not yet collected go into the "don't ready" lists that
         // item drops draw from.
-        for (int a = 0; a < 3; a++)
+        for (int a = 0; a < PlayerInfo.EQUIP_CATE_MAX; a++)
         {
             if (PlayerInfo.IsCollectionComplete("equip", a))
             {
@@ -292,7 +292,7 @@ public class GamePlay : MonoBehaviour
 
         _collectionFriendReady.Clear();
         _collectionFriendDontReady.Clear();
-        for (int a = 0; a < 4; a++)
+        for (int a = 0; a < PlayerInfo.FRIEND_CATE_MAX; a++)
         {
             if (PlayerInfo.IsCollectionComplete("friend", a))
             {
@@ -495,7 +495,7 @@ public class GamePlay : MonoBehaviour
         }
         else
         {
-            return Random.Range(0, 3);
+            return Random.Range(0, PlayerInfo.EQUIP_CATE_MAX);
         }
     }
 
@@ -507,7 +507,7 @@ public class GamePlay : MonoBehaviour
         }
         else
         {
-            return Random.Range(0, 4);
+            return Random.Range(0, PlayerInfo.FRIEND_CATE_MAX);
         }
     }
 
@@ -833,20 +833,20 @@ public class GamePlay : MonoBehaviour
 
                 switch (type_p)
                 {
-                    case 2:
+                    case Item.TYPE_FRIEND:
                         //나이스 프런즈면 입수되지 아니한 캐릭터만 나오도록.
                         itemsResource[a].Init(type_p, GetFriendDontReadyRandom(), Random.Range(0, 5) + 1, true);
 
                         break;
-                    case 1:
+                    case Item.TYPE_EQUIP:
                         //의장관련된 것도 입수되지 아니한 캐릭터만...
                         itemsResource[a].Init(type_p, GetEquipDontReadyRandom(), Random.Range(0, 5) + 1, true);
                         break;
-                    case 0:
+                    case Item.TYPE_COIN:
                         //코인은 스테이지 진행에 맞게 주어짐  spriteItems 인덱스 값 사용 (streets 0 and below give the first coin)
                         itemsResource[a].Init(type_p, (Mathf.Max(_street, 1) - 1) % 3, Random.Range(0, 5) + 1, true);
                         break;
-                    case 3:
+                    case Item.TYPE_FRIENDBALL:
 
                         //10% 확률로 만능카드!! 이건 만능 프런즈의 신 :D particle
 
